@@ -82,8 +82,8 @@ namespace BT60Setting
             {
                 try
                 {
-                    // mBaudRate holds a combo index 0-9. Indices 8 and 9 both open at 115200. When
-                    // chkBaudRate is set, the port opens at 9600 regardless of the stored index.
+                    // mBaudRate holds a combo index 0-9. When chkBaudRate is set, the port opens
+                    // at 9600 regardless of the stored index.
                     if (chkBaudRate == false)
                     {
                         if (mBaudRate == 0)
@@ -124,7 +124,7 @@ namespace BT60Setting
                         }
                         else if (mBaudRate == 9)
                         {
-                            SerialPort.BaudRate = 115200;
+                            SerialPort.BaudRate = 230400;
                         }
                     }
                     else
