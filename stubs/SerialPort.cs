@@ -212,16 +212,24 @@ namespace System.IO.Ports
                         reply = "?";
                         break;
                     }
-                    activeBaudRate = BaudRate;
-                    activeDataBits = DataBits;
-                    activeParity = Parity;
-                    activeStopBits = StopBits;
-                    fCommand = false;
+                    Reboot();
                     reply = "Reboot!";
                     break;
                 default: reply = "?"; break;
             }
             return Answer(portName, cmd, reply);
+        }
+
+        /// <summary>
+        /// Restarts the adapter: it leaves command mode and talks at its stored framing.
+        /// </summary>
+        public void Reboot()
+        {
+            activeBaudRate = BaudRate;
+            activeDataBits = DataBits;
+            activeParity = Parity;
+            activeStopBits = StopBits;
+            fCommand = false;
         }
 
         private static string Store(bool fValid, Action store)
