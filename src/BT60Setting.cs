@@ -1912,7 +1912,7 @@ namespace BT60Setting
                     && mDataBits == (byte)Cmb_DataBits.SelectedIndex
                     && mParity == (byte)Cmb_Parity.SelectedIndex
                     && mStopBits == (byte)Cmb_StopBits.SelectedIndex
-                    && mBluetoothAdrs_Master == Txt_BluetoothAdrs_Master.Text
+                    && mBluetoothAdrs_Master != Txt_BluetoothAdrs_Master.Text
                     && mBT62Mode == Cmb_BT62Mode.SelectedIndex)
                 {
                     fOk = true;

@@ -156,6 +156,22 @@ public class BT60SettingTests : IDisposable
         Assert.False(Find<Button>(win, "Btn_Set").Enabled);
     }
 
+    [Theory]
+    [InlineData("BT62 Ver 1.02")]
+    [InlineData("BT62 Ver 1.01")]
+    public void ModeBackToSlave_DropsTheTypedAddress(string firmware)
+    {
+        adapter.Firmware = firmware;
+        var win = Connect();
+        Find<ComboBox>(win, "Cmb_BT62Mode").SelectedIndex = 1;
+        Find<TextBox>(win, "Txt_BluetoothAdrs_Master").Text = "0011223344AA";
+
+        Find<ComboBox>(win, "Cmb_BT62Mode").SelectedIndex = 0;
+
+        Assert.Equal("", Find<TextBox>(win, "Txt_BluetoothAdrs_Master").Text);
+        Assert.False(Find<Button>(win, "Btn_Set").Enabled);
+    }
+
     [Fact]
     public void Set_StoresBaudRateAndParity_ThenRebootsAndCloses()
     {
