@@ -130,12 +130,17 @@ namespace System.IO.Ports
         public string PinCode = "1234";
         public string Profile = "0";
 
-        private int activeBaudRate = 9600;
-        private int activeDataBits = 8;
-        private Parity activeParity = Parity.None;
-        private StopBits activeStopBits = StopBits.One;
-        private bool fCommand = false;
+        private int activeBaudRate;
+        private int activeDataBits;
+        private Parity activeParity;
+        private StopBits activeStopBits;
+        private bool fCommand;
         private string line = "";
+
+        public Adapter()
+        {
+            Reboot();
+        }
 
         /// <summary>
         /// Takes what the port wrote and returns the adapter's reply, empty when it says nothing.
@@ -181,14 +186,13 @@ namespace System.IO.Ports
             int comma = cmd.IndexOf(',');
             string name = comma < 0 ? cmd : cmd.Substring(0, comma);
             string arg = comma < 0 ? "" : cmd.Substring(comma + 1);
-            int rate = Array.IndexOf(Rates, BaudRate);
             string reply;
             switch (name)
             {
                 case "V": reply = Firmware; break;
                 case "GB": reply = Address; break;
                 case "GM": reply = Mode == "3" ? "Auto" : Mode == "6" ? "Pair" : "Slav"; break;
-                case "GU": reply = DipSwitch ? "9600(dip_sw)" : RateTexts[rate]; break;
+                case "GU": reply = DipSwitch ? "9600(dip_sw)" : RateTexts[Array.IndexOf(Rates, BaudRate)]; break;
                 case "G7": reply = DataBits == 7 ? "1" : "0"; break;
                 case "GL": reply = Parity == Parity.Even ? "Even" : Parity == Parity.Odd ? "Odd" : "None"; break;
                 case "GQ": reply = StopBits == StopBits.Two ? "100" : "0"; break;
