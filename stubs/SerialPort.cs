@@ -3,7 +3,8 @@
 // pseudo-terminal here. It offers one port, COM1, with one adapter behind it that keeps its
 // settings, answers the commands the program sends, and stays silent while the port's framing
 // differs from its own. Each command and reply is written to standard output.
-// STUB_ADAPTER_FIRMWARE sets its firmware line, STUB_ADAPTER_DIPSW=1 turns its DIP switch on.
+// STUB_ADAPTER_FIRMWARE sets its firmware line, STUB_ADAPTER_DIPSW=1 turns its DIP switch on,
+// STUB_ADAPTER_FILE names a text file that keeps COM1's stored settings from one run to the next.
 using System.ComponentModel;
 using System.Text;
 using System.Threading;
@@ -15,7 +16,7 @@ namespace System.IO.Ports
         /// <summary>
         /// The adapter behind COM1. Tests may put a fresh one in place.
         /// </summary>
-        public static Adapter Device = new Adapter();
+        public static Adapter Device = new Adapter(Environment.GetEnvironmentVariable("STUB_ADAPTER_FILE"));
 
         private readonly MemoryStream rx = new MemoryStream();
         private bool fOpen = false;
@@ -136,9 +137,38 @@ namespace System.IO.Ports
         private StopBits activeStopBits;
         private bool fCommand;
         private string line = "";
+        private readonly string file;
 
-        public Adapter()
+        public Adapter() : this(null)
         {
+        }
+
+        /// <summary>
+        /// An adapter that starts from the settings stored in file, if it exists, and stores
+        /// them there again after each set command.
+        /// </summary>
+        public Adapter(string file)
+        {
+            this.file = file;
+            if (file != null && File.Exists(file))
+            {
+                foreach (string entry in File.ReadAllLines(file))
+                {
+                    string[] pair = entry.Split(new char[] { '=' }, 2);
+                    switch (pair[0])
+                    {
+                        case "Mode": Mode = pair[1]; break;
+                        case "BaudRate": BaudRate = int.Parse(pair[1]); break;
+                        case "DataBits": DataBits = int.Parse(pair[1]); break;
+                        case "Parity": Parity = (Parity)Enum.Parse(typeof(Parity), pair[1]); break;
+                        case "StopBits": StopBits = (StopBits)Enum.Parse(typeof(StopBits), pair[1]); break;
+                        case "Remote": Remote = pair[1]; break;
+                        case "Auth": Auth = pair[1]; break;
+                        case "PinCode": PinCode = pair[1]; break;
+                        case "Profile": Profile = pair[1]; break;
+                    }
+                }
+            }
             Reboot();
         }
 
@@ -236,13 +266,18 @@ namespace System.IO.Ports
             fCommand = false;
         }
 
-        private static string Store(bool fValid, Action store)
+        private string Store(bool fValid, Action store)
         {
             if (!fValid)
             {
                 return "ERR";
             }
             store();
+            if (file != null)
+            {
+                File.WriteAllLines(file, new string[] { "Mode=" + Mode, "BaudRate=" + BaudRate, "DataBits=" + DataBits,
+                    "Parity=" + Parity, "StopBits=" + StopBits, "Remote=" + Remote, "Auth=" + Auth, "PinCode=" + PinCode, "Profile=" + Profile });
+            }
             return "AOK";
         }
 
