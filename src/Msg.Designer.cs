@@ -64,7 +64,7 @@ namespace BT60Setting
             this.Name = "Msg";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "RS-BT62CR/M設定変更アプリケーション";
+            this.Text = "";
             this.ResumeLayout(false);
 
         }

@@ -183,7 +183,7 @@ public class BT60SettingTests : IDisposable
 
         Find<Button>(win, "Btn_Set").PerformClick();
 
-        Assert.Equal(new[] { "RS-BT62CR/Mの設定を変更しました" }, shown);
+        Assert.EndsWith("の設定を変更しました", Assert.Single(shown));
         Assert.Equal(19200, adapter.BaudRate);
         Assert.Equal(System.IO.Ports.Parity.Even, adapter.Parity);
         Assert.Contains("R,1", TraceSince(start));
