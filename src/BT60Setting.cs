@@ -1032,10 +1032,15 @@ namespace BT60Setting
                 // The whole 256-byte buffer is decoded, not just the first off bytes. Unused bytes
                 // stay zero and become NUL characters at the end of sText.
                 sText = System.Text.Encoding.GetEncoding("shift_jis").GetString(buf);
-                // A lone "?\r\n" (exactly 3 bytes) returns without setting hEvent or changing
-                // fRecv, so fnc_Write keeps waiting for a later reply or its timeout.
+                // A lone "?\r\n" (exactly 3 bytes) leaves fRecv NG and returns. hEvent is set
+                // only for the two commands that wait with no timeout; for the others fnc_Write
+                // keeps waiting for a later reply or its timeout.
                 if (sText.Substring(0,3)=="?\r\n" && off==3)
                 {
+                    if (fSend == Send_GetSetting || fSend == Send_GetStopBits)
+                    {
+                        hEvent.Set();
+                    }
                     return;
                 }
 
@@ -1383,6 +1388,7 @@ namespace BT60Setting
                         // hides the remote-address field.
                         if (subStr == "Slav")
                         {
+                            mBT62Mode = 0;
                             SetCombo(Cmb_BT62Mode, 0);
                             SetLbl(Lbl_Mode, "スレーブ");
                             VisableText(Txt_BluetoothAdrs_Master, false);
@@ -1390,6 +1396,7 @@ namespace BT60Setting
                         }
                         else if (subStr == "Auto")
                         {
+                            mBT62Mode = 1;
                             SetCombo(Cmb_BT62Mode, 1);
                             SetLbl(Lbl_Mode, "マスター");
                             VisableText(Txt_BluetoothAdrs_Master, true);
@@ -1397,6 +1404,7 @@ namespace BT60Setting
                         }
                         else if (subStr == "Pair")
                         {
+                            mBT62Mode = 1;
                             SetCombo(Cmb_BT62Mode, 1);
                             SetLbl(Lbl_Mode, "マスター");
                             VisableText(Txt_BluetoothAdrs_Master, true);
@@ -1595,7 +1603,7 @@ namespace BT60Setting
                         break;
 
                     case Send_GetDIPSW2:
-                        if (sText.Length > 0)
+                        if (off > 0)
                         {
                             indexSubX = 0;
                             subStr = sText.Substring(indexSubX, sText.Length - indexSubX);
@@ -1649,10 +1657,8 @@ namespace BT60Setting
                             mAuth = 2;
                             SetCombo(Cmb_Auth, 2);
 
-                            // These controls are set here directly, not through the invoke helpers
-                            // used elsewhere.
-                            Txt_PINCode.Visible = true;
-                            Lbl_PINCode.Visible = true;
+                            VisableText(Txt_PINCode, true);
+                            VisableLabel(Lbl_PINCode, true);
                         }
                         else
                         {
@@ -1805,10 +1811,15 @@ namespace BT60Setting
             }
             catch (TimeoutException err)
             {
+                // The reply counts as NG and fnc_Write is released before the message is shown.
+                fRecv = Recv_NG;
+                hEvent.Set();
                 System.Windows.Forms.MessageBox.Show(err.Message, "タイムアウトエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception err)
             {
+                fRecv = Recv_NG;
+                hEvent.Set();
                 System.Windows.Forms.MessageBox.Show(err.Message, "受信エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

@@ -5,6 +5,7 @@
 // differs from its own. Each command and reply is written to standard output.
 // STUB_ADAPTER_FIRMWARE sets its firmware line, STUB_ADAPTER_DIPSW=1 turns its DIP switch on,
 // STUB_ADAPTER_FILE names a text file that keeps COM1's stored settings from one run to the next.
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using System.Threading;
@@ -130,6 +131,10 @@ namespace System.IO.Ports
         public string Auth = "0";
         public string PinCode = "1234";
         public string Profile = "0";
+        /// <summary>
+        /// Replies that tests put in place of the adapter's own, by command name, sent as they are.
+        /// </summary>
+        public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
 
         private int activeBaudRate;
         private int activeDataBits;
@@ -217,6 +222,11 @@ namespace System.IO.Ports
             string name = comma < 0 ? cmd : cmd.Substring(0, comma);
             string arg = comma < 0 ? "" : cmd.Substring(comma + 1);
             string reply;
+            if (Replies.TryGetValue(name, out reply))
+            {
+                Console.WriteLine("{0} > {1}   < {2}", portName, cmd, reply.Trim());
+                return reply;
+            }
             switch (name)
             {
                 case "V": reply = Firmware; break;

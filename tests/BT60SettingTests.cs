@@ -28,6 +28,7 @@ public class BT60SettingTests : IDisposable
     public BT60SettingTests()
     {
         Console.SetOut(trace);
+        Control.CheckForIllegalCrossThreadCalls = false;
         Port.Device = adapter;
         timer.Tick += Answer;
     }
@@ -102,6 +103,8 @@ public class BT60SettingTests : IDisposable
         adapter.Auth = "4";
         adapter.PinCode = "5678";
         adapter.Reboot();
+        // As on Windows under a debugger, a control touched off the UI thread throws.
+        Control.CheckForIllegalCrossThreadCalls = true;
 
         var win = Connect(baud: 9, parity: 1, stopBits: 1);
 
@@ -116,6 +119,32 @@ public class BT60SettingTests : IDisposable
         Assert.Equal("5678", Find<TextBox>(win, "Txt_PINCode").Text);
         Assert.True(Find<TextBox>(win, "Txt_PINCode").Visible);
         Assert.False(Find<Button>(win, "Btn_Set").Enabled);
+    }
+
+    [Theory]
+    [InlineData("GP", "1234", "受信データエラー(22)")]
+    [InlineData("GQ", "?\r\n", "受信データエラー(8)")]
+    public void Reading_UnexpectedReply_EndsTheReadWithAnError(string command, string reply, string error)
+    {
+        adapter.Replies[command] = reply;
+
+        var win = Connect();
+
+        Assert.Contains(error, shown);
+        Assert.False(win.IsDisposed);
+    }
+
+    [Fact]
+    public void Reading_MasterMode_ExitsWithoutAsking()
+    {
+        adapter.Mode = "3";
+
+        var win = Connect();
+        Assert.Equal("マスター", Find<ComboBox>(win, "Cmb_BT62Mode").Text);
+        Find<Button>(win, "Btn_Exit").PerformClick();
+
+        Assert.Empty(shown);
+        Assert.True(win.IsDisposed);
     }
 
     [Theory]
