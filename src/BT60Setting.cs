@@ -697,8 +697,8 @@ namespace BT60Setting
                         mBT62Mode = 0;
                     }
 
-                    // Firmware 6.30 gets S~,6 and SM,6 after the normal SM command.
-                    if (fVersion == 630)
+                    // Firmware 6.30 in master mode gets S~,6 and SM,6 after the normal SM command.
+                    if (fVersion == 630 && Cmb_BT62Mode.SelectedIndex == 1)
                     {
                         fSend = Send_SetMode;
                         if (fnc_Write("S~,6\r\n", 6) == false) break;

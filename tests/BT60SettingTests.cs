@@ -235,6 +235,23 @@ public class BT60SettingTests : IDisposable
         Assert.Equal("3", adapter.Mode);
     }
 
+    [Theory]
+    [InlineData(0, "0", "0")]
+    [InlineData(1, "6", "6")]
+    public void Set_Firmware630_SwitchesProfileOnlyForMaster(int mode, string storedMode, string profile)
+    {
+        adapter.Firmware = "Ver 6.30";
+        var win = Connect();
+        Find<ComboBox>(win, "Cmb_BT62Mode").SelectedIndex = mode;
+        Find<ComboBox>(win, "Cmb_Parity").SelectedIndex = 1;
+        answers.Enqueue(DialogResult.Yes);
+
+        Find<Button>(win, "Btn_Set").PerformClick();
+
+        Assert.Equal(storedMode, adapter.Mode);
+        Assert.Equal(profile, adapter.Profile);
+    }
+
     [Fact]
     public void Set_PinAuth_StoresAuthAndPin()
     {
