@@ -2056,10 +2056,12 @@ namespace BT60Setting
                 {
                     if (Cmb_BT62Mode.SelectedIndex == 0)
                     {
+                        mBT62Mode = 1;
                         Cmb_BT62Mode.SelectedIndex = 1;
                     }
                     else
                     {
+                        mBT62Mode = 0;
                         Cmb_BT62Mode.SelectedIndex = 0;
                     }
                 }
@@ -2426,7 +2428,9 @@ namespace BT60Setting
 
 
 
-            if (fOk == true)
+            // A closed port means the exit button has already asked and rebooted the adapter, so
+            // the question is not repeated.
+            if (fOk == true || SerialPort.IsOpen == false)
             {
                 if (SerialPort.IsOpen == true)
                 {

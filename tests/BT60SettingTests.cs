@@ -314,6 +314,22 @@ public class BT60SettingTests : IDisposable
     }
 
     [Fact]
+    public void Exit_Changed_AsksOnceAndYesRebootsAndCloses()
+    {
+        var win = Connect();
+        int start = trace.ToString().Length;
+        Find<ComboBox>(win, "Cmb_Parity").SelectedIndex = 2;
+        answers.Enqueue(DialogResult.Yes);
+        answers.Enqueue(DialogResult.No);
+
+        Find<Button>(win, "Btn_Exit").PerformClick();
+
+        Assert.StartsWith("通信設定が反映されていません", shown.Single());
+        Assert.Contains("R,1", TraceSince(start));
+        Assert.True(win.IsDisposed);
+    }
+
+    [Fact]
     public void Exit_Changed_AsksAndNoKeepsTheWindowOpen()
     {
         var win = Connect();
