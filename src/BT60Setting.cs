@@ -301,8 +301,12 @@ namespace BT60Setting
                 System.Windows.Forms.MessageBox.Show(err.Message, "受信エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            this.Visible = true;
-            this.WindowState = FormWindowState.Normal;
+            // fnc_Write closes this form when the link is lost, and a closed form is not shown.
+            if (this.IsDisposed == false)
+            {
+                this.Visible = true;
+                this.WindowState = FormWindowState.Normal;
+            }
         }
 
         /// <summary>
