@@ -523,7 +523,7 @@ namespace BT60Setting
             {
                 try
                 {
-                    bool fErr = false;
+                    bool fWriteOk = false;
 
                     fSend = Send_SetBaudRate;
                     // Each two-digit SU argument is the leading digits of the rate, e.g. index 4
@@ -531,38 +531,37 @@ namespace BT60Setting
                     switch (Cmb_BaudRate.SelectedIndex)
                     {
                         case 0:
-                            fErr = fnc_Write("SU,12\r\n", 7);
+                            fWriteOk = fnc_Write("SU,12\r\n", 7);
                             break;
                         case 1:
-                            fErr = fnc_Write("SU,24\r\n", 7);
+                            fWriteOk = fnc_Write("SU,24\r\n", 7);
                             break;
                         case 2:
-                            fErr = fnc_Write("SU,48\r\n", 7);
+                            fWriteOk = fnc_Write("SU,48\r\n", 7);
                             break;
                         case 3:
-                            fErr = fnc_Write("SU,96\r\n", 7);
+                            fWriteOk = fnc_Write("SU,96\r\n", 7);
                             break;
                         case 4:
-                            fErr = fnc_Write("SU,19\r\n", 7);
+                            fWriteOk = fnc_Write("SU,19\r\n", 7);
                             break;
                         case 5:
-                            fErr = fnc_Write("SU,28\r\n", 7);
+                            fWriteOk = fnc_Write("SU,28\r\n", 7);
                             break;
                         case 6:
-                            fErr = fnc_Write("SU,38\r\n", 7);
+                            fWriteOk = fnc_Write("SU,38\r\n", 7);
                             break;
                         case 7:
-                            fErr = fnc_Write("SU,57\r\n", 7);
+                            fWriteOk = fnc_Write("SU,57\r\n", 7);
                             break;
                         case 8:
-                            fErr = fnc_Write("SU,11\r\n", 7);
+                            fWriteOk = fnc_Write("SU,11\r\n", 7);
                             break;
                         case 9:
-                            fErr = fnc_Write("SU,23\r\n", 7);
+                            fWriteOk = fnc_Write("SU,23\r\n", 7);
                             break;
                     }
-                    // fErr holds fnc_Write's result, so false here means failure.
-                    if (fErr == false)
+                    if (fWriteOk == false)
                     {
                         Cmb_BaudRate.SelectedIndex = mBaudRate;
                         break;
@@ -571,18 +570,18 @@ namespace BT60Setting
 
                     if (fVersion == 477 || fVersion == 100)
                     {
-                        fErr = false;
+                        fWriteOk = false;
                         fSend = Send_SetDataBits;
                         switch (Cmb_DataBits.SelectedIndex)
                         {
                             case 0:
-                                fErr = fnc_Write("S7,0\r\n", 6);
+                                fWriteOk = fnc_Write("S7,0\r\n", 6);
                                 break;
                             case 1:
-                                fErr = fnc_Write("S7,1\r\n", 6);
+                                fWriteOk = fnc_Write("S7,1\r\n", 6);
                                 break;
                         }
-                        if (fErr == false)
+                        if (fWriteOk == false)
                         {
                             Cmb_DataBits.SelectedIndex = mDataBits;
                             break;
@@ -590,42 +589,42 @@ namespace BT60Setting
                         mDataBits = (byte)Cmb_DataBits.SelectedIndex;
                     }
 
-                    fErr = false;
+                    fWriteOk = false;
                     fSend = Send_SetParity;
                     switch (Cmb_Parity.SelectedIndex)
                     {
                         case 0:
-                            fErr = fnc_Write("SL,N\r\n", 6);
+                            fWriteOk = fnc_Write("SL,N\r\n", 6);
                             break;
                         case 1:
-                            fErr = fnc_Write("SL,E\r\n", 6);
+                            fWriteOk = fnc_Write("SL,E\r\n", 6);
                             break;
                         case 2:
-                            fErr = fnc_Write("SL,O\r\n", 6);
+                            fWriteOk = fnc_Write("SL,O\r\n", 6);
                             break;
                     }
-                    if (fErr == false)
+                    if (fWriteOk == false)
                     {
                         Cmb_Parity.SelectedIndex = mParity;
                         break;
                     }
                     mParity = (byte)Cmb_Parity.SelectedIndex;
 
-                    fErr = false;
+                    fWriteOk = false;
                     fSend = Send_SetStopBits;
                     switch (Cmb_StopBits.SelectedIndex)
                     {
                         case 0:
-                            fErr = fnc_Write("SQ,0\r\n", 6);
+                            fWriteOk = fnc_Write("SQ,0\r\n", 6);
                             break;
                         case 1:
                             // The second stop-bit setting is written as 256 but read back as
                             // "100".
-                            fErr = fnc_Write("SQ,256\r\n", 8);
+                            fWriteOk = fnc_Write("SQ,256\r\n", 8);
                             break;
                     }
 
-                    if (fErr == false)
+                    if (fWriteOk == false)
                     {
                         Cmb_StopBits.SelectedIndex = mStopBits;
                         break;
@@ -635,21 +634,21 @@ namespace BT60Setting
 
                     if (fFW102 == true)
                     {
-                        fErr = false;
+                        fWriteOk = false;
                         fSend = Send_SetAuth;
                         switch (Cmb_Auth.SelectedIndex)
                         {
                             case 0:
-                                fErr = fnc_Write("SA,0\r\n", 6);
+                                fWriteOk = fnc_Write("SA,0\r\n", 6);
                                 break;
                             case 1:
-                                fErr = fnc_Write("SA,1\r\n", 6);
+                                fWriteOk = fnc_Write("SA,1\r\n", 6);
                                 break;
                             case 2:
-                                fErr = fnc_Write("SA,4\r\n", 6);
+                                fWriteOk = fnc_Write("SA,4\r\n", 6);
                                 break;
                         }
-                        if (fErr == false)
+                        if (fWriteOk == false)
                         {
                             Cmb_Auth.SelectedIndex = mAuth;
                             break;
@@ -658,7 +657,7 @@ namespace BT60Setting
 
                         if (Cmb_Auth.SelectedIndex == 2)
                         {
-                            fErr = false;
+                            fWriteOk = false;
                             fSend = Send_SetPINCode;
                             // The length is 3 for "SP," plus the PIN plus 2 for CRLF, e.g. PIN
                             // "1234" gives 9. It matches the encoded bytes only for single-byte
