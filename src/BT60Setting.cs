@@ -36,7 +36,7 @@ namespace BT60Setting
         public const byte Send_SetAuth = 21;
         public const byte Send_GetPINCode = 22;
         public const byte Send_SetPINCode = 23;
-        public const byte Send_xxxxx = 255;
+        public const byte Send_None = 255;
 
         public ComSetting ComForm = null;
 
@@ -218,7 +218,7 @@ namespace BT60Setting
         /// </summary>
         private void BT60Setting_Load(object sender, EventArgs e)
         {
-            fSend = Send_xxxxx;
+            fSend = Send_None;
             fRecv = Recv_NG;
             fVersion = 477;
             fSetting = false;
@@ -365,9 +365,9 @@ namespace BT60Setting
                 // returned.
                 if (hEvent.WaitOne(50000) == false)
                 {
-                    // Send_xxxxx makes any late bytes end the receive loop at once without
+                    // Send_None makes any late bytes end the receive loop at once without
                     // matching a command case.
-                    fSend = Send_xxxxx;
+                    fSend = Send_None;
                     string sMessage;
                     sMessage = string.Format("通信が切断されました。\r\n電波状況を確認してください。");
                     System.Windows.Forms.MessageBox.Show(sMessage, "RS-BT62CR/M設定変更アプリケーション", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
@@ -1004,7 +1004,7 @@ namespace BT60Setting
                                 break;
                             }
                         }
-                        else if (fSend == Send_xxxxx)
+                        else if (fSend == Send_None)
                         {
                             break;
                         }
