@@ -1814,16 +1814,17 @@ namespace BT60Setting
             }
             catch (TimeoutException err)
             {
-                // The reply counts as NG and fnc_Write is released before the message is shown.
+                System.Windows.Forms.MessageBox.Show(err.Message, "タイムアウトエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // The reply counts as NG. fnc_Write is released only once the message is closed,
+                // so this thread and the UI thread never show a window at the same time.
                 fRecv = Recv_NG;
                 hEvent.Set();
-                System.Windows.Forms.MessageBox.Show(err.Message, "タイムアウトエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception err)
             {
+                System.Windows.Forms.MessageBox.Show(err.Message, "受信エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 fRecv = Recv_NG;
                 hEvent.Set();
-                System.Windows.Forms.MessageBox.Show(err.Message, "受信エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

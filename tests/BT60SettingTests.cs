@@ -14,7 +14,8 @@ using Port = app::System.IO.Ports.SerialPort;
 
 // Each test starts the COM port window as Program.Main does, connects to the stand-in's adapter
 // with 接続 and works the settings window's own controls. A Windows Forms timer answers each
-// message box and the Msg dialog in turn and keeps their texts.
+// message box and the Msg dialog in turn and keeps their texts. A box that the receive thread
+// shows while the UI thread waits is answered from a thread-pool timer on its own thread.
 public class BT60SettingTests : IDisposable
 {
     private readonly StringWriter trace = new StringWriter();
@@ -23,6 +24,8 @@ public class BT60SettingTests : IDisposable
     private readonly HashSet<Form> answered = new HashSet<Form>();
     private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
     private readonly Adapter adapter = new Adapter { Firmware = "BT62 Ver 1.02", DipSwitch = false };
+    private readonly Thread ui = Thread.CurrentThread;
+    private readonly System.Threading.Timer offUi;
     private ComSetting com;
 
     public BT60SettingTests()
@@ -31,11 +34,13 @@ public class BT60SettingTests : IDisposable
         Control.CheckForIllegalCrossThreadCalls = false;
         Port.Device = adapter;
         timer.Tick += Answer;
+        offUi = new System.Threading.Timer(delegate { Answer(null, null); }, null, 50, 50);
     }
 
     public void Dispose()
     {
         timer.Stop();
+        offUi.Dispose();
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
         {
             f.Dispose();
@@ -44,13 +49,31 @@ public class BT60SettingTests : IDisposable
 
     private void Answer(object sender, EventArgs e)
     {
-        foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+        bool onUi = Thread.CurrentThread == ui;
+        List<Form> forms;
+        lock (Application.OpenForms)
         {
-            FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            if ((text != null || f is Msg) && answered.Add(f))
+            forms = Application.OpenForms.Cast<Form>().ToList();
+        }
+        lock (shown)
+        {
+            foreach (Form f in forms)
             {
-                shown.Add(text != null ? (string)text.GetValue(f) : f.Name);
-                f.DialogResult = answers.Count > 0 ? answers.Dequeue() : DialogResult.OK;
+                FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                bool fromUi = typeof(Control).GetField("creator_thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f) == ui;
+                if ((text != null || f is Msg) && fromUi == onUi && answered.Add(f))
+                {
+                    shown.Add(text != null ? (string)text.GetValue(f) : f.Name);
+                    DialogResult result = answers.Count > 0 ? answers.Dequeue() : DialogResult.OK;
+                    if (onUi)
+                    {
+                        f.DialogResult = result;
+                    }
+                    else
+                    {
+                        f.BeginInvoke((MethodInvoker)delegate { f.DialogResult = result; });
+                    }
+                }
             }
         }
     }
